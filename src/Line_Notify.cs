@@ -23,6 +23,8 @@ namespace RedmineLineNotify
 
         public static string destinationPath = @"C:\PlantData\Camera Data PLC LINE NOTIFY\Picture_Log\"; // รูปเก็บหลังส่ง
 
+        public static string urlNotify = "https://notify-api.line.me/api/notify";
+
         HttpClient httpClient;
         public void LineNotify(string Gruop, string message)
         {
@@ -42,7 +44,7 @@ namespace RedmineLineNotify
                     targetGr = token_GropB;
                 }
 
-                HttpWebRequest WebRequest = (HttpWebRequest)System.Net.WebRequest.Create("https://notify-api.line.me/api/notify");
+                HttpWebRequest WebRequest = (HttpWebRequest)System.Net.WebRequest.Create(urlNotify);
                 // The message is escaped so that '&' or '=' in the text cannot split the form
                 // fields, and a null message is sent as an empty one.
                 string postData = string.Format("message={0}", Uri.EscapeDataString(message ?? ""));
@@ -100,7 +102,7 @@ namespace RedmineLineNotify
                     }
 
                     string linenoti_token = tokenGroup;
-                    string linenoti_url = "https://notify-api.line.me/api/notify";
+                    string linenoti_url = urlNotify;
 
                     HttpClient Client = new HttpClient();
                     Client.DefaultRequestHeaders.Accept.Add(new System.Net.Http.Headers.MediaTypeWithQualityHeaderValue("multipart/form-data"));
