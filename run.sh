@@ -12,9 +12,9 @@ case "$mode" in
     *) echo "usage: ./run.sh test|example" >&2; exit 2 ;;
 esac
 
-for project in src/BackEnd.csproj stubs/LineNotifyStub/LineNotifyStub.csproj \
+for project in src/BackEnd.csproj stubs/LineNotifyStub/LineNotifyStub.csproj stubs/SqlServerStub/SqlServerStub.csproj \
                tests/BackEnd.Tests/BackEnd.Tests.csproj example/Example.csproj; do
-    dotnet build "$project" -nologo -v quiet
+    dotnet build "$project" -nologo -v quiet -clp:NoSummary
 done
 
 work=$(mktemp -d)
@@ -48,6 +48,13 @@ dotnet stubs/LineNotifyStub/bin/Debug/net10.0/LineNotifyStub.dll "$line_port" "$
     "$LINE_NOTIFY_TOKEN_A" "$LINE_NOTIFY_TOKEN_B" &
 pids+=($!)
 wait_for_port "$line_port"
+
+sql_port=${SQLSERVER_PORT:-18433}
+dotnet stubs/SqlServerStub/bin/Debug/net10.0/SqlServerStub.dll "$sql_port" "$work/backend.db" \
+    src/lib/schema.sql stubs/tracker.sql > "$work/sqlserver.log" &
+pids+=($!)
+wait_for_port "$sql_port"
+export SQLSERVER_CONNECTION="Data Source=127.0.0.1,$sql_port;Initial Catalog=BackEnd;User ID=sa;Password=stand-in;"
 
 export WORK_FOLDER="$work"
 if [ "$mode" = test ]; then

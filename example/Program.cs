@@ -1,6 +1,8 @@
 using System;
+using System.Data;
 using System.IO;
 using RedmineLineNotify;
+using RedmineLineNotify.lib;
 
 namespace Example
 {
@@ -28,6 +30,27 @@ namespace Example
             File.WriteAllBytes(Line_Notify.pathPicture + "camera1.jpg", new byte[] { 0xFF, 0xD8, 0xFF, 0xD9 });
             notify.SendImageToGroup("B", "NG", "camera1.jpg").Wait();
             Console.WriteLine("Picture sent to group B; archived: " + File.Exists(Line_Notify.destinationPath + "camera1.jpg"));
+
+            string db = Environment.GetEnvironmentVariable("SQLSERVER_CONNECTION");
+            string today = DateTime.Now.ToString("yyyyMMdd");
+            string now = DateTime.Now.ToString("HHmmss");
+            clsUtil_MSSQL.insertCustomer(db, "C001", "Siam Parts", "Y", "admin", today, now, "admin", today, now);
+            clsUtil_MSSQL.insertCustomer(db, "C002", "Chao Phraya Motors", "Y", "admin", today, now, "admin", today, now);
+            clsUtil_MSSQL.updateCustomer(db, "C001", "Siam Parts Co., Ltd.", "admin", today, now);
+            PrintCustomers(db, "Customers:");
+            clsUtil_MSSQL.deleteCustomer(db, "C002");
+            PrintCustomers(db, "Customers after deleting C002:");
+        }
+
+        static void PrintCustomers(string db, string title)
+        {
+            DataTable customers = null;
+            clsUtil_MSSQL.GetDataFromTBCustomer(db, "TM_CUSTOMER", ref customers);
+            Console.WriteLine(title);
+            foreach (DataRow row in customers.Rows)
+            {
+                Console.WriteLine("  " + row["CUSTOMERID"] + "  " + row["CUSTOMER"]);
+            }
         }
     }
 }

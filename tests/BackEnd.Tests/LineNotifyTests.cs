@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 using RedmineLineNotify;
 using Xunit;
 
@@ -56,12 +57,12 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void SendImageToGroup_PostsThePictureWithItsCaptionThenArchivesIt()
+        public async Task SendImageToGroup_PostsThePictureWithItsCaptionThenArchivesIt()
         {
             string name = Guid.NewGuid().ToString("N") + ".jpg";
             File.WriteAllBytes(pictures + name, new byte[1234]);
 
-            new Line_Notify().SendImageToGroup("B", "NG", name).Wait();
+            await new Line_Notify().SendImageToGroup("B", "NG", name);
 
             Assert.Contains(tokenB + "\tPIC_Machine002\t" + pictures + name + "\t1234", Log());
             Assert.False(File.Exists(pictures + name));
@@ -89,14 +90,14 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void SendImageToGroup_EmptyOrMissingPictureSendsAndMovesNothing()
+        public async Task SendImageToGroup_EmptyOrMissingPictureSendsAndMovesNothing()
         {
             string other = Guid.NewGuid().ToString("N") + ".jpg";
             File.WriteAllBytes(pictures + other, new byte[10]);
             int before = Log().Length;
 
-            new Line_Notify().SendImageToGroup("A", "NG", "").Wait();
-            new Line_Notify().SendImageToGroup("A", "NG", "missing.jpg").Wait();
+            await new Line_Notify().SendImageToGroup("A", "NG", "");
+            await new Line_Notify().SendImageToGroup("A", "NG", "missing.jpg");
 
             Assert.Equal(before, Log().Length);
             Assert.True(File.Exists(pictures + other));
@@ -104,13 +105,13 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void SendImageToGroup_ReplacesAnOlderArchivedPictureOfTheSameName()
+        public async Task SendImageToGroup_ReplacesAnOlderArchivedPictureOfTheSameName()
         {
             string name = Guid.NewGuid().ToString("N") + ".jpg";
             File.WriteAllBytes(archive + name, new byte[5]);
             File.WriteAllBytes(pictures + name, new byte[7]);
 
-            new Line_Notify().SendImageToGroup("A", "NG", name).Wait();
+            await new Line_Notify().SendImageToGroup("A", "NG", name);
 
             Assert.Equal(7, new FileInfo(archive + name).Length);
             Assert.Contains(tokenA + "\tPIC_Machine001\t" + pictures + name + "\t7", Log());
