@@ -14,7 +14,7 @@ esac
 
 for project in src/BackEnd.csproj stubs/LineNotifyStub/LineNotifyStub.csproj stubs/SqlServerStub/SqlServerStub.csproj \
                tests/BackEnd.Tests/BackEnd.Tests.csproj example/Example.csproj; do
-    dotnet build "$project" -nologo -v quiet -clp:NoSummary
+    dotnet build "$project" -nologo -v quiet
 done
 
 work=$(mktemp -d)
