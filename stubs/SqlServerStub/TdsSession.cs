@@ -128,8 +128,7 @@ namespace SqlServerStub
             TSqlTranslator.AddFunctions(database);
 
             response.EnvChange(1, "master", "master");
-            // SQL_Latin1_General_CP1_CI_AS
-            response.EnvChange(7, new byte[] { 0x09, 0x04, 0xD0, 0x00, 0x34 }, new byte[0]);
+            response.EnvChange(7, TokenWriter.Collation, new byte[0]);
             response.EnvChange(2, "us_english", "us_english");
             response.EnvChange(4, PacketSize.ToString(), PacketSize.ToString());
             response.LoginAck("Microsoft SQL Server");
@@ -626,7 +625,7 @@ namespace SqlServerStub
     class TokenWriter
     {
         // SQL_Latin1_General_CP1_CI_AS
-        static readonly byte[] Collation = { 0x09, 0x04, 0xD0, 0x00, 0x34 };
+        public static readonly byte[] Collation = { 0x09, 0x04, 0xD0, 0x00, 0x34 };
 
         readonly MemoryStream buffer = new MemoryStream();
 
