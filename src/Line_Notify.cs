@@ -53,10 +53,15 @@ namespace RedmineLineNotify
                 WebRequest.ContentType = "application/x-www-form-urlencoded";
                 WebRequest.ContentLength = Data.Length;
                 WebRequest.Headers.Add("Authorization", "Bearer " + targetGr);
-                Stream stream = WebRequest.GetRequestStream();
-                stream.Write(Data, 0, Data.Length);
-                HttpWebResponse resp = (HttpWebResponse)WebRequest.GetResponse();
-                var result = new StreamReader(resp.GetResponseStream()).ReadToEnd();
+                using (Stream stream = WebRequest.GetRequestStream())
+                {
+                    stream.Write(Data, 0, Data.Length);
+                }
+                using (HttpWebResponse resp = (HttpWebResponse)WebRequest.GetResponse())
+                using (var reader = new StreamReader(resp.GetResponseStream()))
+                {
+                    var result = reader.ReadToEnd();
+                }
             }
             catch (Exception ex)
             {
@@ -128,7 +133,6 @@ namespace RedmineLineNotify
                     {
                         response = await Client.PostAsync(linenoti_url, formdata);
                         response.EnsureSuccessStatusCode();
-                        Client.Dispose();
                         responsemsg += "status :\n";
                         responsemsg += response.StatusCode.ToString() + "\n";
                         responsemsg += "\nheader :\n";
@@ -144,6 +148,13 @@ namespace RedmineLineNotify
                     catch (Exception ex)
                     {
                         responsemsg += ex.ToString();
+                        throw;
+                    }
+                    finally
+                    {
+                        Client.Dispose();
+                        formdata.Dispose();
+                        response.Dispose();
                     }
 
                     // The file stream must be closed here, before the move, because Windows will
@@ -157,8 +168,8 @@ namespace RedmineLineNotify
                     {
                         File.Delete(moveTo);
                     }
-                    // The picture is archived whether or not the post succeeded, because failures
-                    // in the send are caught above and only collected into responsemsg.
+                    // A failed post throws past this move into the outer catch, so the picture is
+                    // archived only once it was sent and otherwise stays in pathPicture.
                     File.Move(imagePath, moveTo);
                 }
 

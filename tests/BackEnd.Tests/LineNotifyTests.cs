@@ -105,6 +105,19 @@ namespace BackEnd.Tests
         }
 
         [Fact]
+        public async Task SendImageToGroup_RejectedPostLeavesThePictureToSendAgain()
+        {
+            string name = Guid.NewGuid().ToString("N") + ".jpg";
+            File.WriteAllBytes(pictures + name, new byte[9]);
+            Line_Notify.token_GropA = "revoked-token";
+
+            await new Line_Notify().SendImageToGroup("A", "NG", name);
+
+            Assert.True(File.Exists(pictures + name));
+            Assert.Empty(Directory.GetFiles(archive));
+        }
+
+        [Fact]
         public async Task SendImageToGroup_ReplacesAnOlderArchivedPictureOfTheSameName()
         {
             string name = Guid.NewGuid().ToString("N") + ".jpg";
