@@ -392,9 +392,7 @@ namespace RedmineLineNotify.lib
                             command.Parameters.Add(new SqlParameter("@Username", Username));
                             command.Parameters.Add(new SqlParameter("@Password", Password));
                             command.Parameters.Add(new SqlParameter("@Permission", Permission));
-                            // The bool is bound directly here, while insertUser writes "Y" or "N"
-                            // into the same ENABLE column.
-                            command.Parameters.Add(new SqlParameter("@Status", Status));
+                            command.Parameters.Add(new SqlParameter("@Status", Status ? "Y" : "N"));
                             command.Parameters.Add(new SqlParameter("@editSystemDate", editSystemDate));
                             command.Parameters.Add(new SqlParameter("@editSystemTime", editSystemTime));
 
@@ -2100,7 +2098,7 @@ namespace RedmineLineNotify.lib
         }
         /// <summary>
         /// Reads the part list ordered by MODEL. The query is retried up to ten times, and the
-        /// method returns true whether or not any attempt succeeded.
+        /// method returns false when no attempt succeeded.
         /// </summary>
         public static bool GetDataFromTB(string dbconLocal, string tableName, ref DataTable modt)
         {
@@ -2144,9 +2142,7 @@ namespace RedmineLineNotify.lib
                 }
             }
 
-            // Callers cannot tell success from failure by this result. Only the row count of modt
-            // shows it.
-            return true;
+            return i > 0;
         }
         /// <summary>
         /// Reads the label layout columns. Every row is returned, in the table's order.
@@ -2183,7 +2179,7 @@ namespace RedmineLineNotify.lib
                 }
             }
 
-            return true;
+            return i > 0;
         }
         /// <summary>
         /// Reads the PLC settings: IP, port, flags, process number and the ReInputUse option.
@@ -2219,7 +2215,7 @@ namespace RedmineLineNotify.lib
                 }
             }
 
-            return true;
+            return i > 0;
         }
         /// <summary>
         /// Finds today's highest serial suffix for one com number and one kanban, ignoring
@@ -2263,7 +2259,7 @@ namespace RedmineLineNotify.lib
                 }
             }
 
-            return true;
+            return i > 0;
         }
         /// <summary>
         /// Same as GetDataFromTBserialKanban, but counts every header for the com number today,
@@ -2302,7 +2298,7 @@ namespace RedmineLineNotify.lib
                 }
             }
 
-            return true;
+            return i > 0;
         }
         /// <summary>
         /// Same query as GetDataFromTBCustomer: customer IDs and names ordered by ID.
@@ -2339,7 +2335,7 @@ namespace RedmineLineNotify.lib
                 }
             }
 
-            return true;
+            return i > 0;
         }
         /// <summary>
         /// Returns only USERID, NAME and PERMISSION. Password and enable flag are not read.
@@ -2376,7 +2372,7 @@ namespace RedmineLineNotify.lib
                 }
             }
 
-            return true;
+            return i > 0;
         }
         public static bool GetDataFromTBCustomer(string dbconLocal, string tableName, ref DataTable modt)
         {
@@ -2410,7 +2406,7 @@ namespace RedmineLineNotify.lib
                 }
             }
 
-            return true;
+            return i > 0;
         }
         /// <summary>
         /// Loads one part with its photos. The left join keeps the part row when no file row
@@ -2452,7 +2448,7 @@ namespace RedmineLineNotify.lib
                 }
             }
 
-            return true;
+            return i > 0;
         }
         /// <summary>
         /// Shipping history by product-date and print-date ranges. Every optional filter that is
@@ -2513,7 +2509,7 @@ namespace RedmineLineNotify.lib
                 }
             }
 
-            return true;
+            return i > 0;
         }
         /// <summary>
         /// Same as the OK history but also returns KBHROWID and QRKANBAN, which the cancel and
@@ -2556,7 +2552,7 @@ namespace RedmineLineNotify.lib
                 }
             }
 
-            return true;
+            return i > 0;
         }
         /// <summary>
         /// Reads NG log rows in an inclusive CREATEDATE int range. A row counts as NG when the
@@ -2605,7 +2601,7 @@ namespace RedmineLineNotify.lib
                 }
             }
 
-            return true;
+            return i > 0;
         }
         /// <summary>
         /// Same projection as GetDataFromTBSelect but matches by part number only, so several
@@ -2644,7 +2640,7 @@ namespace RedmineLineNotify.lib
                 }
             }
 
-            return true;
+            return i > 0;
         }
         /// <summary>
         /// Loads the header fields needed to reprint one kanban by its SERIAL.
@@ -2682,7 +2678,7 @@ namespace RedmineLineNotify.lib
                 }
             }
 
-            return true;
+            return i > 0;
         }
         /// <summary>
         /// Maps a part QR serial to its header SERIAL. Cancelled and deleted lines are included.
@@ -2720,7 +2716,7 @@ namespace RedmineLineNotify.lib
                 }
             }
 
-            return true;
+            return i > 0;
         }
         /// <summary>
         /// Reads one user's id and first name from the tracker's user table.
@@ -2758,7 +2754,7 @@ namespace RedmineLineNotify.lib
                 }
             }
 
-            return true;
+            return i > 0;
         }
         public static bool GetDataFromHolidaySelect(string dbconLocal, string tableName, ref DataTable modt, DateTime selectHoliday)
         {
@@ -2767,6 +2763,7 @@ namespace RedmineLineNotify.lib
             SqlCommand mocom = new SqlCommand();
             modt = new DataTable("MoniData");
             mocon.ConnectionString = dbconLocal;
+            mocom.Parameters.Add(new SqlParameter("@selectHoliday", selectHoliday));
 
             int i = 10; int j = 0;
             while (i > j)
@@ -2776,9 +2773,7 @@ namespace RedmineLineNotify.lib
                     using (var adapter = new SqlDataAdapter())
                     {
                         mocom.Connection = mocon;
-                        // The DateTime is turned into text using the current culture's format
-                        // before it is placed in the SQL.
-                        mocom.CommandText = "SELECT [id] ,[holiday_on] FROM " + tableName + " where [holiday_on] = '" + selectHoliday + "';";
+                        mocom.CommandText = "SELECT [id] ,[holiday_on] FROM " + tableName + " where [holiday_on] = @selectHoliday;";
 
                         adapter.SelectCommand = mocom;
                         adapter.Fill(modt);
@@ -2794,7 +2789,7 @@ namespace RedmineLineNotify.lib
                 }
             }
 
-            return true;
+            return i > 0;
         }
         public static bool GetDataFromHolidayAll(string dbconLocal, string tableName, ref DataTable modt)
         {
@@ -2828,7 +2823,7 @@ namespace RedmineLineNotify.lib
                 }
             }
 
-            return true;
+            return i > 0;
         }
         /// <summary>
         /// YEAR() runs on the column, so every holiday row is tested against the given year.
@@ -2865,7 +2860,7 @@ namespace RedmineLineNotify.lib
                 }
             }
 
-            return true;
+            return i > 0;
         }
         /// <summary>
         /// Sums logged hours per day for one user between two dates, inclusive at both ends. The
@@ -2908,7 +2903,7 @@ namespace RedmineLineNotify.lib
                 }
             }
 
-            return true;
+            return i > 0;
         }
         /// <summary>
         /// Open issues assigned to one user that are due on or before dateLast, earliest first.
@@ -2950,7 +2945,7 @@ namespace RedmineLineNotify.lib
                 }
             }
 
-            return true;
+            return i > 0;
         }
         /// <summary>
         /// Users considered for reminders: those with a non-empty first name, other than the named
@@ -2988,7 +2983,7 @@ namespace RedmineLineNotify.lib
                 }
             }
 
-            return true;
+            return i > 0;
         }
         /// <summary>
         /// Returns the customer row for one CUSTOMERID, or no rows if it does not exist.
@@ -3026,7 +3021,7 @@ namespace RedmineLineNotify.lib
                 }
             }
 
-            return true;
+            return i > 0;
         }
         /// <summary>
         /// Latest non-cancelled header by edit date and time. With an empty kanban, the newest
@@ -3075,7 +3070,7 @@ namespace RedmineLineNotify.lib
                 }
             }
 
-            return true;
+            return i > 0;
         }
         /// <summary>
         /// Newest header still in Packing or Printed, at or after a fixed create date, ordered by
@@ -3114,7 +3109,7 @@ namespace RedmineLineNotify.lib
                 }
             }
 
-            return true;
+            return i > 0;
         }
         /// <summary>
         /// Newest header by edit time regardless of status. It returns one row, or none if the
@@ -3153,7 +3148,7 @@ namespace RedmineLineNotify.lib
                 }
             }
 
-            return true;
+            return i > 0;
         }
         /// <summary>
         /// Newest header by creation time whose kanban differs from the given one.
@@ -3192,7 +3187,7 @@ namespace RedmineLineNotify.lib
                 }
             }
 
-            return true;
+            return i > 0;
         }
         /// <summary>
         /// Distinct kanbans that have at least one header on hold, in kanban order.
@@ -3229,7 +3224,7 @@ namespace RedmineLineNotify.lib
                 }
             }
 
-            return true;
+            return i > 0;
         }
         /// <summary>
         /// Non-cancelled headers of one kanban created today in the current half of the day.
@@ -3281,7 +3276,7 @@ namespace RedmineLineNotify.lib
                 }
             }
 
-            return true;
+            return i > 0;
         }
         public static bool GetDataFromTBTT_KANBAN_HSelect_Temp(string dbconLocal, string tableName, ref DataTable modt, string selectFRMQRKANBAN)
         {
@@ -3320,7 +3315,7 @@ namespace RedmineLineNotify.lib
                 }
             }
 
-            return true;
+            return i > 0;
         }
         public static bool GetDataFromTBTT_KANBAN_HSelect_TempH(string dbconLocal, string tableName, ref DataTable modt, string selectFRMQRKANBAN)
         {
@@ -3358,7 +3353,7 @@ namespace RedmineLineNotify.lib
                 }
             }
 
-            return true;
+            return i > 0;
         }
         /// <summary>
         /// Like GetDataFromTBTT_KANBAN_HSelect but keeps only Finish rows, still split at noon.
@@ -3407,7 +3402,7 @@ namespace RedmineLineNotify.lib
                 }
             }
 
-            return true;
+            return i > 0;
         }
         /// <summary>
         /// Held headers of one kanban with their current status, so a caller can tell HoldPacking
@@ -3448,7 +3443,7 @@ namespace RedmineLineNotify.lib
                 }
             }
 
-            return true;
+            return i > 0;
         }
         /// <summary>
         /// strCreateDate is accepted but not used. The date bound is fixed in the SQL text.
@@ -3488,7 +3483,7 @@ namespace RedmineLineNotify.lib
                 }
             }
 
-            return true;
+            return i > 0;
         }
         /// <summary>
         /// The highest KBHROWID of the kanban, whatever its status, as the latest record of it.
@@ -3528,7 +3523,7 @@ namespace RedmineLineNotify.lib
                 }
             }
 
-            return true;
+            return i > 0;
         }
         /// <summary>
         /// A returned row means this part QR serial is already in use by a line that is neither
@@ -3568,7 +3563,7 @@ namespace RedmineLineNotify.lib
                 }
             }
 
-            return true;
+            return i > 0;
         }
         /// <summary>
         /// Line rows of one header in insertion order (KBLROWID). Cancelled and deleted lines are
@@ -3608,7 +3603,7 @@ namespace RedmineLineNotify.lib
                 }
             }
 
-            return true;
+            return i > 0;
         }
         /// <summary>
         /// The table has no rows when the table is empty: MAX returns one row holding NULL, so
@@ -3646,7 +3641,7 @@ namespace RedmineLineNotify.lib
                 }
             }
 
-            return true;
+            return i > 0;
         }
         /// <summary>
         /// Reads back the latest header key after an insert. A header inserted by another client in
@@ -3684,7 +3679,7 @@ namespace RedmineLineNotify.lib
                 }
             }
 
-            return true;
+            return i > 0;
         }
         /// <summary>
         /// A row back means the USERID already exists. The check and a later insertUser are not
@@ -3723,7 +3718,7 @@ namespace RedmineLineNotify.lib
                 }
             }
 
-            return true;
+            return i > 0;
         }
     }
 }

@@ -1,5 +1,7 @@
 using System;
 using System.Data;
+using System.Data.SqlClient;
+using System.Globalization;
 using System.Linq;
 using RedmineLineNotify.lib;
 using Xunit;
@@ -172,6 +174,13 @@ namespace BackEnd.Tests
             DataRow user = users.Rows.Cast<DataRow>().Single(row => (string)row["USERID"] == userId);
             Assert.Equal("Somsak", user["NAME"]);
             Assert.Equal("User", user["PERMISSION"]);
+            using (var connection = new SqlConnection(db))
+            using (var command = new SqlCommand("SELECT ENABLE FROM TM_USER WHERE USERID = @userID;", connection))
+            {
+                command.Parameters.AddWithValue("@userID", userId);
+                connection.Open();
+                Assert.Equal("N", command.ExecuteScalar());
+            }
 
             clsUtil_MSSQL.deleteUser(db, userId);
             clsUtil_MSSQL.GetDataFromTBSelectUser(db, "TM_USER", ref found, userId);
@@ -207,7 +216,16 @@ namespace BackEnd.Tests
             clsUtil_MSSQL.insertHoliday(db, new DateTime(2032, 4, 14));
 
             DataTable found = null;
-            clsUtil_MSSQL.GetDataFromHolidaySelect(db, "date_holiday", ref found, holiday);
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("en-GB");
+            try
+            {
+                clsUtil_MSSQL.GetDataFromHolidaySelect(db, "date_holiday", ref found, holiday);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
             Assert.Equal(holiday, found.Rows.Cast<DataRow>().Single()["holiday_on"]);
             clsUtil_MSSQL.GetDataFromHolidaySelectYear(db, "date_holiday", ref found, 2031);
             Assert.Equal(holiday, found.Rows.Cast<DataRow>().Single()["holiday_on"]);
