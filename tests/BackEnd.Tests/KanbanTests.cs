@@ -44,7 +44,7 @@ namespace BackEnd.Tests
                                            "r1", "r2", status, "r4", "r5", 0, 0);
         }
 
-        static string[] Statuses(string sql, object key)
+        public static string[] Statuses(string sql, object key)
         {
             using (var connection = new SqlConnection(db))
             using (var command = new SqlCommand(sql, connection))

@@ -1,6 +1,5 @@
 using System;
 using System.Data;
-using System.Data.SqlClient;
 using System.Globalization;
 using System.Linq;
 using RedmineLineNotify.lib;
@@ -174,13 +173,7 @@ namespace BackEnd.Tests
             DataRow user = users.Rows.Cast<DataRow>().Single(row => (string)row["USERID"] == userId);
             Assert.Equal("Somsak", user["NAME"]);
             Assert.Equal("User", user["PERMISSION"]);
-            using (var connection = new SqlConnection(db))
-            using (var command = new SqlCommand("SELECT ENABLE FROM TM_USER WHERE USERID = @userID;", connection))
-            {
-                command.Parameters.AddWithValue("@userID", userId);
-                connection.Open();
-                Assert.Equal("N", command.ExecuteScalar());
-            }
+            Assert.Equal(new[] { "N" }, KanbanData.Statuses("SELECT ENABLE FROM TM_USER WHERE USERID = @key;", userId));
 
             clsUtil_MSSQL.deleteUser(db, userId);
             clsUtil_MSSQL.GetDataFromTBSelectUser(db, "TM_USER", ref found, userId);
