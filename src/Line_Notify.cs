@@ -71,7 +71,7 @@ namespace RedmineLineNotify
         }
 
         //สำหรับการอัพรูป Onserver
-        public async System.Threading.Tasks.Task SendImageToGroup(string Gruop, string type, string pictureName)
+        public async Task SendImageToGroup(string Gruop, string type, string pictureName)
         {
 
             try
@@ -106,14 +106,9 @@ namespace RedmineLineNotify
                         groupId = "Group_B";
                     }
 
-                    string linenoti_token = tokenGroup;
-                    string linenoti_url = urlNotify;
-
                     HttpClient Client = new HttpClient();
                     Client.DefaultRequestHeaders.Accept.Add(new System.Net.Http.Headers.MediaTypeWithQualityHeaderValue("multipart/form-data"));
-                    Client.DefaultRequestHeaders.Add("Authorization", "Bearer " + linenoti_token);
-
-                    string msg = message;
+                    Client.DefaultRequestHeaders.Add("Authorization", "Bearer " + tokenGroup);
 
                     // If the picture is missing, this throws into the outer catch, so nothing is
                     // sent or moved.
@@ -124,14 +119,14 @@ namespace RedmineLineNotify
                     // The file name given in this part is the full local path, not just
                     // pictureName.
                     formdata.Add(new StreamContent(fstream), "imageFile", imagePath);
-                    formdata.Add(new StringContent(msg), "message");
+                    formdata.Add(new StringContent(message), "message");
 
                     HttpResponseMessage response = new HttpResponseMessage();
                     string responsemsg = "";
 
                     try
                     {
-                        response = await Client.PostAsync(linenoti_url, formdata);
+                        response = await Client.PostAsync(urlNotify, formdata);
                         response.EnsureSuccessStatusCode();
                         responsemsg += "status :\n";
                         responsemsg += response.StatusCode.ToString() + "\n";
